@@ -1,0 +1,7 @@
+/// <summary>
+/// What one run ended with.
+/// </summary>
+public class AttemptStatInfo
+{
+  public float Distance;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BaseDataLevel : MonoBehaviour
+{
+  public bool isTutorialComplete;
+}

@@ -1,0 +1,4 @@
+public class BestResultScreen : GameScreen
+{
+  public static bool isTopScore;
+}

@@ -1,0 +1,8 @@
+public class SettingsScreen : GameScreen
+{
+  public void OnSelectControl()
+  {
+    this.Close(false);
+    this.Parent.ShowScreen(ScreensUI.SelectControllScreen, this);
+  }
+}

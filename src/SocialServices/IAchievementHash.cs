@@ -1,0 +1,6 @@
+namespace SocialServices
+{
+    public interface IAchievementHash
+    {
+    }
+}
