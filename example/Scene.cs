@@ -27,7 +27,7 @@ public static class Scene
     var retry = retryObject.AddComponent<RetryScreen>();
     AddAnimator(retryObject, "Open", "RetryScreenOpen", "OpenSpecial", "RetryScreenOpenSpecial", "Close", "RetryScreenClose");
     var background = Add("Background", retryObject).AddComponent<Image>();
-    background.color = new Color(0, 0, 0, 0.8f);
+    background.color = new Color { a = 0.8f };
     var record = Add("Record", retryObject);
     record.AddComponent<RecordText>().TextField = record.AddComponent<Text>();
     var giftObject = Add("GiftTimer", retryObject);

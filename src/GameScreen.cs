@@ -1,4 +1,4 @@
-using System.Linq;
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -10,33 +10,19 @@ public class GameScreen : MonoBehaviour, ILifeCycle
   protected GameScreen _returnScreen;
   public RootLauncher Parent;
 
-  private ILifeCycle[] Parts
-  {
-    get { return this.GetComponentsInChildren<ILifeCycle>().Where(part => part != this).ToArray(); }
-  }
-
   public virtual void Init()
   {
-    foreach (var part in this.Parts)
-    {
-      part.Init();
-    }
+    this.ForEachPart(part => part.Init());
   }
 
   public virtual void WhenShowScreen()
   {
-    foreach (var part in this.Parts)
-    {
-      part.WhenShowScreen();
-    }
+    this.ForEachPart(part => part.WhenShowScreen());
   }
 
   public virtual void WhenCloseScreen()
   {
-    foreach (var part in this.Parts)
-    {
-      part.WhenCloseScreen();
-    }
+    this.ForEachPart(part => part.WhenCloseScreen());
   }
 
   /// <summary>
@@ -60,6 +46,17 @@ public class GameScreen : MonoBehaviour, ILifeCycle
     {
       this._returnScreen.Show(null);
       this._returnScreen = null;
+    }
+  }
+
+  private void ForEachPart(Action<ILifeCycle> call)
+  {
+    foreach (var part in this.GetComponentsInChildren<ILifeCycle>())
+    {
+      if (part != this)
+      {
+        call(part);
+      }
     }
   }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
     public string name;
   }
 
-  [AttributeUsage(AttributeTargets.Field)]
   public class SerializeField : Attribute
   {
   }
@@ -142,9 +141,6 @@ namespace UnityEngine
     }
   }
 
-  /// <summary>
-  /// Scaled time.
-  /// </summary>
   public class WaitForSeconds
   {
     internal readonly float seconds;
@@ -254,16 +250,8 @@ namespace UnityEngine
     public float b;
     public float a;
 
-    public Color(float r, float g, float b, float a)
-    {
-      this.r = r;
-      this.g = g;
-      this.b = b;
-      this.a = a;
-    }
-
-    public static Color black => new Color(0, 0, 0, 1);
-    public static Color white => new Color(1, 1, 1, 1);
+    public static Color black => new Color { a = 1 };
+    public static Color white => new Color { r = 1, g = 1, b = 1, a = 1 };
   }
 
   public class CanvasGroup : Behaviour
@@ -274,7 +262,6 @@ namespace UnityEngine
   public enum NetworkReachability
   {
     NotReachable,
-    ReachableViaCarrierDataNetwork,
     ReachableViaLocalAreaNetwork
   }
 
