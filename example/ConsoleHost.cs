@@ -18,10 +18,18 @@ public static class ConsoleHost
     Launch();
     for (string line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())
     {
-      Run(line);
-      Engine.Play(FramesPerCommand);
-      PrintScreen();
+      Step(line);
     }
+  }
+
+  /// <summary>
+  /// Runs the command, plays its frames and prints the screen.
+  /// </summary>
+  public static void Step(string command)
+  {
+    Run(command);
+    Engine.Play(FramesPerCommand);
+    PrintScreen();
   }
 
   public static void Launch()

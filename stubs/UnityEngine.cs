@@ -41,8 +41,11 @@ namespace UnityEngine
     public void SetActive(bool value)
     {
       this.active = value;
-      // Coroutines end with their object.
-      Engine.coroutines.RemoveAll(coroutine => !coroutine.owner.gameObject.activeInHierarchy);
+      if (!value)
+      {
+        // Coroutines end with their object.
+        Engine.coroutines.RemoveAll(coroutine => !coroutine.owner.gameObject.activeInHierarchy);
+      }
     }
 
     public T GetComponent<T>() => this.components.OfType<T>().FirstOrDefault();

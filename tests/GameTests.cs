@@ -52,8 +52,7 @@ public class GameTests
   {
     foreach (var command in commands)
     {
-      ConsoleHost.Run(command);
-      Engine.Play(ConsoleHost.FramesPerCommand);
+      ConsoleHost.Step(command);
     }
   }
 
