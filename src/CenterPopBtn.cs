@@ -6,8 +6,8 @@ using UnityEngine;
 public class CenterPopBtn : MonoBehaviour, ILifeCycle
 {
   /// <summary>
-  /// Despite the constant's name, the stored value is read as the time the next gift becomes
-  /// available. GiftTimer reads the same key by its literal string, so both must change together.
+  /// Despite the key's text, the stored value is read as the time the next gift becomes available.
+  /// GiftTimer reads the same key.
   /// </summary>
   public const string NEXT_FREE_GIFT_DATETIME = "LAST_PICKED_BONUS_DATETIME";
   private const string IS_USER_RATED_GAME = "IS_USER_RATED_GAME";
@@ -123,15 +123,15 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
     {
       // A missing key means no gift is scheduled, so none is offered. The string is parsed with
       // the current culture.
-      if (PlayerPrefs.HasKey("LAST_PICKED_BONUS_DATETIME"))
-        return DateTime.Now > DateTime.Parse(PlayerPrefs.GetString("LAST_PICKED_BONUS_DATETIME"));
+      if (PlayerPrefs.HasKey(NEXT_FREE_GIFT_DATETIME))
+        return DateTime.Now > DateTime.Parse(PlayerPrefs.GetString(NEXT_FREE_GIFT_DATETIME));
       return false;
     }
   }
 
   private GameObject CheckRate()
   {
-    if (PlayerPrefs.HasKey("IS_USER_RATED_GAME") && PlayerPrefs.GetInt("IS_USER_RATED_GAME") == 1)
+    if (PlayerPrefs.HasKey(IS_USER_RATED_GAME) && PlayerPrefs.GetInt(IS_USER_RATED_GAME) == 1)
       return null;
     // Rate needs at least 20 attempts and either 4 bought heroes or a best distance of 300. Even
     // then it shows only on every other call.
@@ -149,7 +149,7 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
     this.rateCenterBtn.SetActive(false);
     Prime31.EtceteraAndroid.openReviewPageInPlayStore(false);
     // Once this is 1, CheckRate never offers the button again.
-    PlayerPrefs.SetInt("IS_USER_RATED_GAME", 1);
+    PlayerPrefs.SetInt(IS_USER_RATED_GAME, 1);
     PlayerPrefs.Save();
   }
 

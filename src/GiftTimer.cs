@@ -31,9 +31,9 @@ public class GiftTimer : MonoBehaviour, ILifeCycle
   public void WhenShowScreen()
   {
     // No timer is shown during the zero tutorial.
-    if (PlayerPrefs.HasKey("LAST_PICKED_BONUS_DATETIME") && SimpleSingelton<SaveDataFile>.Instance.Data.LaunchType != SaveData.TypeLaunch.ZeroTutorial)
+    if (PlayerPrefs.HasKey(CenterPopBtn.NEXT_FREE_GIFT_DATETIME) && SimpleSingelton<SaveDataFile>.Instance.Data.LaunchType != SaveData.TypeLaunch.ZeroTutorial)
     {
-      this.nextTime = DateTime.Parse(PlayerPrefs.GetString("LAST_PICKED_BONUS_DATETIME"));
+      this.nextTime = DateTime.Parse(PlayerPrefs.GetString(CenterPopBtn.NEXT_FREE_GIFT_DATETIME));
       if (this.nextTime > DateTime.Now)
       {
         this.SetActiveChildren(true);

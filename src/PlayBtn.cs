@@ -35,12 +35,12 @@ public class PlayBtn : MonoBehaviour, ILifeCycle
     if (flag)
     {
       this.quickBtn.SetActive(true);
-      this.quickBtnAnimator.SetTrigger("Open");
+      this.quickBtnAnimator.SetTrigger(OpenTriger);
     }
     else
     {
       this.retryBtn.SetActive(true);
-      this.retryBtnAnimator.SetTrigger("Open");
+      this.retryBtnAnimator.SetTrigger(OpenTriger);
     }
   }
 
@@ -50,8 +50,8 @@ public class PlayBtn : MonoBehaviour, ILifeCycle
   /// </summary>
   public void WhenCloseScreen()
   {
-    this.quickBtnAnimator.SetTrigger("Close");
-    this.retryBtnAnimator.SetTrigger("Close");
+    this.quickBtnAnimator.SetTrigger(CloseTriger);
+    this.retryBtnAnimator.SetTrigger(CloseTriger);
   }
 
   public void WhenFinishedClosing()
