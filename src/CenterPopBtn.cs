@@ -1,5 +1,4 @@
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 using GameAnalyticsSDK;
 using UnityEngine;
 
@@ -135,7 +134,7 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
       return null;
     // Rate needs at least 20 attempts and either 4 bought heroes or a best distance of 300. Even
     // then it shows only on every other call.
-    bool flag = this._saveData.CountBoughtHeroes >= 4 || this._saveData.BestDistance >= (ObscuredFloat)300f;
+    bool flag = this._saveData.CountBoughtHeroes >= 4 || this._saveData.BestDistance >= 300f;
     flag &= this._statData.CountTotalAttempts >= 20;
     // The toggle flips even when the condition fails.
     this.isViewRate = !this.isViewRate;
@@ -167,7 +166,7 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
     if (SimpleSingelton<SaveDataFile>.Instance.Data.CountBoughtHeroes >= this.heroesCollection.getMaxHeroes())
       return null;
     this.isViewLottery = !this.isViewLottery;
-    if (this.isViewLottery && SimpleSingelton<SaveDataFile>.Instance.Data.Coins >= (ObscuredInt)100)
+    if (this.isViewLottery && SimpleSingelton<SaveDataFile>.Instance.Data.Coins >= 100)
       return this.lotteryCenterButton;
     return null;
   }
@@ -179,7 +178,7 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
       return null;
     // The quick-start ad alternates with the coin ad only when the best distance is at least 250
     // and no quick starts remain. Otherwise the coin ad shows.
-    if (SimpleSingelton<SaveDataFile>.Instance.Data.BestDistance >= (ObscuredFloat)250f && this._saveData.CountQuickStart < 1)
+    if (SimpleSingelton<SaveDataFile>.Instance.Data.BestDistance >= 250f && this._saveData.CountQuickStart < 1)
     {
       this.isViewAd = !this.isViewAd;
       return this.isViewAd ? this.adQuickCenterBtn : this.adMoneyCenterBtn;
@@ -216,7 +215,7 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
     if (reward == ADManager.RewardType.Coin)
     {
       this._saveData.Coins += 20;
-      Messenger.Broadcast<int, int>("OnIncreaseCountCoins", (int) this._saveData.Coins, 20);
+      Messenger.Broadcast<int, int>("OnIncreaseCountCoins", this._saveData.Coins, 20);
       SimpleSingelton<SaveDataFile>.Instance.Save();
       GameAnalytics.NewDesignEvent(GameAnalyticsEvent.ViewedAdForGold);
       GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GA_Resource.GAResourceFlowType.GAResourceFlowTypeSource, "Coin", 20.0f, "ViewAdItem", "ViewAdId");
@@ -241,13 +240,13 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
 
   private void AddAdEvents()
   {
-    ADManager.RewardRequested += new Action<ADManager.RewardType>(this.OnRewardRequested);
-    ADManager.AdDeclined += new Action(this.OnAdDeclined);
+    ADManager.RewardRequested += this.OnRewardRequested;
+    ADManager.AdDeclined += this.OnAdDeclined;
   }
 
   private void OnAdDeclined()
   {
-    ADManager.RewardRequested -= new Action<ADManager.RewardType>(this.OnRewardRequested);
-    ADManager.AdDeclined -= new Action(this.OnAdDeclined);
+    ADManager.RewardRequested -= this.OnRewardRequested;
+    ADManager.AdDeclined -= this.OnAdDeclined;
   }
 }

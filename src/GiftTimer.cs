@@ -68,12 +68,12 @@ public class GiftTimer : MonoBehaviour, ILifeCycle
     while (this.nextTime > DateTime.Now.AddMinutes(2.0))
     {
       this.ViewTimer();
-      yield return (object) new WaitForSeconds(60f);
+      yield return new WaitForSeconds(60f);
     }
     while (this.nextTime > DateTime.Now)
     {
       this.ViewTimerSec();
-      yield return (object) new WaitForSeconds(1f);
+      yield return new WaitForSeconds(1f);
     }
     this.ViewGiftReady();
   }
@@ -82,13 +82,13 @@ public class GiftTimer : MonoBehaviour, ILifeCycle
   {
     TimeSpan timeSpan = this.nextTime.Subtract(DateTime.Now);
     // Days are dropped. A wait of 25h05m shows 01:05.
-    this.label.text = string.Format("{0:00}:{1:00}", (object) timeSpan.Hours, (object) timeSpan.Minutes);
+    this.label.text = string.Format("{0:00}:{1:00}", timeSpan.Hours, timeSpan.Minutes);
   }
 
   private void ViewTimerSec()
   {
     TimeSpan timeSpan = this.nextTime.Subtract(DateTime.Now);
-    this.label.text = string.Format("{0:00}:{1:00}:{2:00}", (object) timeSpan.Hours, (object) timeSpan.Minutes, (object) timeSpan.Seconds);
+    this.label.text = string.Format("{0:00}:{1:00}:{2:00}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
   }
 
   private void ViewGiftReady()

@@ -8,7 +8,7 @@ public class RecordText : MonoBehaviour, ILifeCycle
   public void Init()
   {
     // Subscribed once in Init, so the label keeps the last death's distance even while hidden.
-    Messenger.AddListener<AttemptStatInfo>("OnHeroDiedStats", new Callback<AttemptStatInfo>(this.OnHeroDiedStats));
+    Messenger.AddListener<AttemptStatInfo>("OnHeroDiedStats", this.OnHeroDiedStats);
   }
 
   public void WhenShowScreen()
