@@ -106,8 +106,8 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
     this.gameObject.SetActive(btnView != null);
     for (int i = 0; i < this.allBtns.Length; ++i)
     {
-      GameObject allBtn = this.allBtns[i];
-      allBtn.SetActive(allBtn == btnView);
+      GameObject btn = this.allBtns[i];
+      btn.SetActive(btn == btnView);
     }
   }
 
@@ -134,11 +134,11 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
       return null;
     // Rate needs at least 20 attempts and either 4 bought heroes or a best distance of 300. Even
     // then it shows only on every other call.
-    bool flag = this._saveData.CountBoughtHeroes >= 4 || this._saveData.BestDistance >= 300f;
-    flag &= this._statData.CountTotalAttempts >= 20;
+    bool isRateEarned = this._saveData.CountBoughtHeroes >= 4 || this._saveData.BestDistance >= 300f;
+    isRateEarned &= this._statData.CountTotalAttempts >= 20;
     // The toggle flips even when the condition fails.
     this.isViewRate = !this.isViewRate;
-    if (flag && this.isViewRate)
+    if (isRateEarned && this.isViewRate)
       return this.rateCenterBtn;
     return null;
   }

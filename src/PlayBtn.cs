@@ -29,10 +29,10 @@ public class PlayBtn : MonoBehaviour, ILifeCycle
   /// </summary>
   public void StartView()
   {
-    bool flag = this._saveData.CountQuickStart > 0;
-    if (flag)
+    bool hasQuickStarts = this._saveData.CountQuickStart > 0;
+    if (hasQuickStarts)
       this.quickTxt.text = this._saveData.CountQuickStart.ToString();
-    if (flag)
+    if (hasQuickStarts)
     {
       this.quickBtn.SetActive(true);
       this.quickBtnAnimator.SetTrigger(OpenTriger);
