@@ -20,7 +20,7 @@ public class RootLauncher : MonoBehaviour
       screen.Parent = this;
       screen.Init();
     }
-    Messenger.AddListener<AttemptStatInfo>("OnHeroDiedStats", new Callback<AttemptStatInfo>(this.OnHeroDiedStats));
+    Messenger.AddListener<AttemptStatInfo>("OnHeroDiedStats", this.OnHeroDiedStats);
     // The first launch begins with the choice of control.
     if (SimpleSingelton<SaveDataFile>.Instance.Data.LaunchType == SaveData.TypeLaunch.ZeroTutorial)
     {

@@ -8,7 +8,7 @@ public class LevelRun : MonoBehaviour
 
   private void Start()
   {
-    Messenger.AddListener<bool>("OnRestartGame", new Callback<bool>(this.OnRestartGame));
+    Messenger.AddListener<bool>("OnRestartGame", this.OnRestartGame);
   }
 
   private void OnRestartGame(bool isQuickStart)
